@@ -47,9 +47,9 @@ namespace SilverlightApplication1
             try
             {
                 string errorMsg = e.ExceptionObject.Message + e.ExceptionObject.StackTrace;
-                // Double quotes and CRLF pairs would break the JavaScript string literal built
+                // Double quotes and line breaks would break the JavaScript string literal built
                 // below, so they become single quotes and escaped newlines.
-                errorMsg = errorMsg.Replace('"', '\'').Replace("\r\n", @"\n");
+                errorMsg = errorMsg.Replace('"', '\'').Replace(Environment.NewLine, @"\n");
 
                 // The script throws on purpose so the hosting page sees the error; any failure
                 // here is swallowed so reporting never raises a second unhandled exception.
